@@ -107,6 +107,7 @@ namespace Microsoft.Xna.Framework
             Form.KeyDown += (sender, e) => Keyboard.Set((Input.Keys)e.KeyCode, true);
             Form.KeyUp += (sender, e) => Keyboard.Set((Input.Keys)e.KeyCode, false);
             Form.Deactivate += (sender, e) => Keyboard.ReleaseAll();
+            Form.Activated += (sender, e) => Form.Focus();
         }
 
         // A sizable border; the back buffer keeps its size.
