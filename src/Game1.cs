@@ -76,8 +76,8 @@ namespace WindowsGame1
         /// </summary>
         protected override void Initialize()
         {
-        // Only the first 100 slots are created, so countsnake must stay at or below 100.
-        for(int i =0;i<100;i++)//实例化_snakebody
+        // Every slot is created, so the snake can grow to the array's full length.
+        for(int i =0;i<1000;i++)//实例化_snakebody
            { this._snakebody[i] = new snakebody();
            }
 
@@ -189,9 +189,9 @@ namespace WindowsGame1
             }
 
 
-            // Opens Form1 once, guarded by c, when the head is on an x or y of 0 or 960 while
-            // exactly five foods have been eaten.
-            if ((_snakebody[0].x == 0 && count == 5) || (_snakebody[0].y == 0 && count == 5) || (_snakebody[0].x == 960 && count==5) || (_snakebody[0].y == 960 && count == 5))//蛇头到达边界坐标且吃到5个食物时
+            // Opens Form1 once, guarded by c, when the head is on the board's edge (x 0 or 960,
+            // y 0 or 896) while exactly five foods have been eaten.
+            if ((_snakebody[0].x == 0 && count == 5) || (_snakebody[0].y == 0 && count == 5) || (_snakebody[0].x == 960 && count==5) || (_snakebody[0].y == 896 && count == 5))//蛇头到达边界坐标且吃到5个食物时
             {
                 if (c == 0)//计数器为0时才弹出窗口
                 {
