@@ -28,6 +28,7 @@ namespace WindowsGame1
         private int fail = 0;//判断游戏是否结束
         private int tempX = 0;//记录蛇运动的横坐标
         private int tempY = 0;//记录蛇运动的纵坐标
+        private long moves = 0;//记录蛇已移动到第几个100毫秒
         GraphicsDeviceManager graphics;
         SpriteBatch spriteBatch;
         private MyAudio audio;
@@ -214,10 +215,11 @@ namespace WindowsGame1
             }
 
 
-            // Milliseconds is the 0-999 part of total time, so this fires on at most ten frames
-            // per second, and only when a frame lands exactly on a multiple of 100.
-            if (gameTime.TotalGameTime.Milliseconds % 100 == 0)//蛇身的速度即蛇头的移动速度，将一帧放大100倍，表示每100个单位移动一次
+            // Fires on the first frame of each new 100 ms of total time, so frame times need not
+            // land exactly on a multiple of 100.
+            if ((long)gameTime.TotalGameTime.TotalMilliseconds / 100 != moves)//蛇身的速度即蛇头的移动速度，将一帧放大100倍，表示每100个单位移动一次
             {
+                moves = (long)gameTime.TotalGameTime.TotalMilliseconds / 100;
 
 
                 // fail is cleared every step, so a blocked snake moves again once a clear
@@ -264,9 +266,9 @@ namespace WindowsGame1
                     if ((_snakebody[0].x + tempX == _snakebody[i].x)&& (_snakebody[0].y + tempY == _snakebody[i].y))
                         fail++;
                 }
-                // The right and bottom tests use ==, which relies on width and height being
-                // multiples of 64, as 1024 and 960 are.
-                if ((_snakebody[0].x + tempX) < 0 || (_snakebody[0].x + tempX) == width || (_snakebody[0].y + tempY) < 0 || (_snakebody[0].y + tempY) == height)
+                // The right and bottom tests use >=, so they hold for a width or height that is no
+                // multiple of 64, as a resized window gives.
+                if ((_snakebody[0].x + tempX) < 0 || (_snakebody[0].x + tempX) >= width || (_snakebody[0].y + tempY) < 0 || (_snakebody[0].y + tempY) >= height)
                     fail++;
                 // On any collision the whole snake stays where it is; nothing else ends the game.
                 if (fail > 0)

@@ -121,6 +121,13 @@ namespace WindowsGame1.Tests
                         game.Step(1);
                         Assert.Equal(expected[i], Field(game, "direction"));
                     }
+                    // By update 30000 (500 s) the 166667-tick step is 1 ms past the 100 ms marks.
+                    Place(game, -1, 0, 0);
+                    game.Step(30000 - 15);
+                    Assert.Equal(new Point(960, 256), Cell(game, 0));
+                    Keyboard.Set(Keys.Down, true);
+                    game.Step(6);
+                    Assert.Equal(new Point(960, 320), Cell(game, 0));
                 }
                 finally
                 {
@@ -187,6 +194,15 @@ namespace WindowsGame1.Tests
                 {
                     Keyboard.ReleaseAll();
                 }
+            }
+            // A window resized under XNA gives a back buffer that is no multiple of 64 wide.
+            using (Game1 game = new Game1())
+            {
+                ((Microsoft.Xna.Framework.GraphicsDeviceManager)Field(game, "graphics")).PreferredBackBufferWidth = 1000;
+                game.Start();
+                Place(game, 0, 960, 320);
+                game.Step(6);
+                Assert.Equal(new Point(960, 320), Cell(game, 0));
             }
         }
 
