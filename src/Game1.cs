@@ -21,8 +21,8 @@ namespace WindowsGame1
         private int screenheight;//窗口的高度
         private int screenwidth;//窗口的宽度
         private int count = 0;//计数器:记录吃到食物的次数
-        private int c = 0;//判断是否已弹出窗口
-        private int u = 0;//判断分数是否达到120
+        private int form1Shown = 0;//判断是否已弹出窗口
+        private int form2Shown = 0;//判断分数是否达到120
         private int  score= 0;//最终得分
         private int countsnake = 3;//记录蛇身长度
         private int fail = 0;//判断游戏是否结束
@@ -190,27 +190,28 @@ namespace WindowsGame1
             }
 
 
-            // Opens Form1 once, guarded by c, when the head is on the board's edge (x 0 or 960,
-            // y 0 or 896) while exactly five foods have been eaten.
+            // Opens Form1 once, guarded by form1Shown, when the head is on the board's edge
+            // (x 0 or 960, y 0 or 896) while exactly five foods have been eaten.
             if ((_snakebody[0].x == 0 && count == 5) || (_snakebody[0].y == 0 && count == 5) || (_snakebody[0].x == 960 && count==5) || (_snakebody[0].y == 896 && count == 5))//蛇头到达边界坐标且吃到5个食物时
             {
-                if (c == 0)//计数器为0时才弹出窗口
+                if (form1Shown == 0)//计数器为0时才弹出窗口
                 {
                     Form1 form1 = new Form1();
                     form1.Show();
-                    c++;//计数器加1
+                    form1Shown++;//计数器加1
                 }
             }
 
 
-            // Score moves in steps of 10, so 120 means twelve foods; u limits Form2 to one window.
+            // Score moves in steps of 10, so 120 means twelve foods; form2Shown limits Form2 to one
+            // window.
             if (score == 120)//分数到达120，胜利
             {
-                if (u == 0)//计数器，设置为1时循环不会继续执行
+                if (form2Shown == 0)//计数器，设置为1时循环不会继续执行
                 {
                     Form2 form2 = new Form2();//调用form2类
                     form2.Show();
-                    u++;//计数器加1使循环终止
+                    form2Shown++;//计数器加1使循环终止
                 }
             }
 
