@@ -78,7 +78,7 @@ namespace WindowsGame1
         protected override void Initialize()
         {
         // Every slot is created, so the snake can grow to the array's full length.
-        for(int i =0;i<1000;i++)//实例化_snakebody
+        for(int i =0;i<_snakebody.Length;i++)//实例化_snakebody
            { this._snakebody[i] = new snakebody();
            }
 
@@ -113,7 +113,7 @@ namespace WindowsGame1
             // Create a new SpriteBatch, which can be used to draw textures.
             spriteBatch = new SpriteBatch(GraphicsDevice);
             bg = Content.Load<Texture2D>("new");//引入游戏背景
-            texturesize=new Vector2(0,(float)bg.Height);//初始化游戏背景的大小
+            texturesize=new Vector2(0,bg.Height);//初始化游戏背景的大小
             food = Content.Load<Texture2D>("fod");//导入食物时的材质
             body = Content.Load<Texture2D>("body");//导入蛇身的材质
             role = Content.Load<Texture2D>("thehead");//导入蛇头的材质
